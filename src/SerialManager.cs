@@ -1,0 +1,60 @@
+using System;
+using System.IO.Ports;
+
+namespace FENDARIA
+{
+    public class SerialManager
+    {
+        public SerialPort Port { get; private set; }
+        public event Action<byte[]> DataReceived;
+
+        public SerialManager()
+        {
+            Port = new SerialPort();
+            Port.DataReceived += OnDataReceived;
+        }
+
+        /// <summary>
+        /// Runs on a SerialPort worker thread; handlers of DataReceived must not touch UI controls
+        /// directly.
+        /// </summary>
+        private void OnDataReceived(object sender, SerialDataReceivedEventArgs e)
+        {
+            int bytesToRead = Port.BytesToRead;
+            if (bytesToRead < 1) return;
+
+            byte[] buffer = new byte[bytesToRead];
+            // Delivers whatever bytes are buffered now, so one Modbus reply may arrive as several
+            // chunks or be merged with another.
+            Port.Read(buffer, 0, bytesToRead);
+
+            DataReceived?.Invoke(buffer);
+        }
+
+
+        public event Action<bool> PortStatusChanged; // true=Connected
+
+        public void Open(string portName, int baudRate)
+        {
+            // Reopening closes the old port first without raising PortStatusChanged(false).
+            if (Port.IsOpen) Port.Close();
+
+            Port.PortName = portName;
+            Port.BaudRate = baudRate;
+            Port.Open();
+
+            PortStatusChanged?.Invoke(true); // 串口开始状态是开启状态
+        }
+
+        public void Close()
+        {
+            if (Port.IsOpen)
+            {
+                Port.Close();
+                PortStatusChanged?.Invoke(false); // 串口开始状态是关闭状态
+            }
+        }
+
+        public bool IsOpen => Port.IsOpen;
+    }
+}
