@@ -14,11 +14,11 @@ namespace FENDARIA
         public Device(byte address)
         {
             Address = address;
-            // Every device starts with one read command using function code 0x0c and a 1000 ms
+            // Every device starts with one block read of register 0x01 (12 registers) and a 1000 ms
             // timeout.
             Commands.AddRange(new[]
             {
-    new DeviceCommand("一次性读取", 0x0c, 1000)
+    new DeviceCommand("一次性读取", 0x01, 1000)
 });
         }
 

@@ -10,6 +10,11 @@ namespace FENDARIA
         public DateTime Timestamp { get; set; }
         public int Address { get; set; }
         public double RValue { get; set; } = 0;
+        public double IValue { get; set; } = 0;
+        /// <summary>
+        /// 电流单位：0-mA 1-A
+        /// </summary>
+        public int Unit { get; set; } = 0;
 
         public override string ToString()
         {

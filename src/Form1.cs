@@ -819,14 +819,14 @@ namespace FENDARIA
                 dataSource: siteList[index - 1],
                 dataMember: "RValue",
                 formattingEnabled: true,
-                dataSourceUpdateMode: DataSourceUpdateMode.OnPropertyChanged,
+                updateMode: DataSourceUpdateMode.OnPropertyChanged,
                 nullValue: "---");
             DItemAlarmStatusLabel.DataBindings.Add(
                 propertyName: "Text",
                 dataSource: siteList[index - 1],
                 dataMember: "AlarmStatus",
                 formattingEnabled: true,
-                dataSourceUpdateMode: DataSourceUpdateMode.OnPropertyChanged,
+                updateMode: DataSourceUpdateMode.OnPropertyChanged,
                 nullValue: " ");
 
             panel.Controls.Add(DelPanelButton);
@@ -843,14 +843,14 @@ namespace FENDARIA
                     dataSource: siteList[index - 1],
                     dataMember: "IValue",
                     formattingEnabled: true,
-                    dataSourceUpdateMode: DataSourceUpdateMode.OnPropertyChanged,
+                    updateMode: DataSourceUpdateMode.OnPropertyChanged,
                     nullValue: "---");
                 AUnitLabel.DataBindings.Add(
                     propertyName: "Text",
                     dataSource: siteList[index - 1],
                     dataMember: "IUnit",
                     formattingEnabled: false,
-                    dataSourceUpdateMode: DataSourceUpdateMode.OnPropertyChanged,
+                    updateMode: DataSourceUpdateMode.OnPropertyChanged,
                     nullValue: null);
                 panel.Controls.Add(AValueLabel);
                 panel.Controls.Add(AUnitLabel);
@@ -991,6 +991,8 @@ namespace FENDARIA
         {
             BindingManagerBase manager = this.BindingContext[siteList[index]];
             manager.ResumeBinding();
+            // Mono 的 ResumeBinding 不把值推到控件上，逐个绑定读取一次
+            foreach (Binding binding in manager.Bindings) binding.ReadValue();
         }
         #region 485Name菜单
         private void D485UrlSeting_Click(object sender, EventArgs e)

@@ -119,7 +119,7 @@ namespace FENDARIA
                 // 发送有效设置指令
                 if (indexR < devicesAll.Count)
                 {
-                    pollingSetAll.SendData(devicesAll[indexR].Address, 19, restanceAlarmBytes, 6);
+                    pollingSetAll.SendData(devicesAll[indexR].Address, 0x03, restanceAlarmBytes, 6);
                     Update_DeviceIndexUI(indexR + 1, LanguageManager.GetString("FormHistory_Colums_R"));
                 }
                 // Counts ticks, not sends: 2 devices finish on tick 6, about 1.2 s in; 10 devices

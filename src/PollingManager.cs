@@ -334,10 +334,11 @@ namespace FENDARIA
             frame[2] = 0x00;        // 寄存器地址高字节
             frame[3] = funcCode;        // 寄存器地址低字节
             frame[4] = 0x00;        // 寄存器个数高字节
-            // Register count depends on the register: 3 for 0x0C, 8 for 0x0F, otherwise 1.
-            if (funcCode == 0x0C)
+            // Register count depends on the register: 12 for the block read at 0x01, 8 for 0x0F,
+            // otherwise 1.
+            if (funcCode == 0x01)
             {
-                frame[5] = 3;
+                frame[5] = 12;
             }
             else if (funcCode == 0x0F)
             {

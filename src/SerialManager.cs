@@ -1,5 +1,6 @@
 using System;
 using System.IO.Ports;
+using System.Threading;
 
 namespace FENDARIA
 {
@@ -42,6 +43,10 @@ namespace FENDARIA
             Port.PortName = portName;
             Port.BaudRate = baudRate;
             Port.Open();
+
+            // Mono 的 SerialPort 不触发 DataReceived：后台线程轮询接收缓冲，经 OnDataReceived 交出数据，串口关闭即结束
+            if (Type.GetType("Mono.Runtime") != null)
+                new Thread(() => { try { while (Port.IsOpen) { if (Port.BytesToRead > 0) OnDataReceived(Port, null); else Thread.Sleep(10); } } catch (Exception) { } }) { IsBackground = true }.Start();
 
             PortStatusChanged?.Invoke(true); // 串口开始状态是开启状态
         }
