@@ -60,8 +60,7 @@ namespace FENDARIA
                     conn.Open();
                     using (var cmd = conn.CreateCommand())
                     {
-                        // Unit is declared but Save never writes it, so stored rows hold NULL
-                        // there and any query filtering on Unit matches no rows.
+                        // Unit is the current's unit of the reading: 0 mA, 1 A.
                         cmd.CommandText = $"CREATE TABLE IF NOT EXISTS {tableName} (Timestamp TEXT, Address INTEGER, RValue REAL, IValue REAL, Unit INTEGER)";
                         cmd.ExecuteNonQuery();
                     }
@@ -88,13 +87,15 @@ namespace FENDARIA
                     conn.Open();
                     using (var cmd = conn.CreateCommand())
                     {
-                        cmd.CommandText = $"INSERT INTO {tableName} (Timestamp, Address, RValue) VALUES (@ts, @addr, @rval)";
+                        cmd.CommandText = $"INSERT INTO {tableName} (Timestamp, Address, RValue, IValue, Unit) VALUES (@ts, @addr, @rval, @ival, @unit)";
                         // Round-trip "o" format sorts correctly as text, which the BETWEEN filters
                         // in the queries rely on, as long as all stored and queried values carry
                         // the same Kind suffix.
                         cmd.Parameters.AddWithValue("@ts", record.Timestamp.ToString("o")); // ISO8601 精确到毫秒
                         cmd.Parameters.AddWithValue("@addr", record.Address);
                         cmd.Parameters.AddWithValue("@rval", record.RValue);
+                        cmd.Parameters.AddWithValue("@ival", record.IValue);
+                        cmd.Parameters.AddWithValue("@unit", record.Unit);
                         cmd.ExecuteNonQuery();
                     }
                 }
@@ -130,7 +131,7 @@ namespace FENDARIA
                             if (address.HasValue) conditions.Add("Address = @addr");
                             if (unit.HasValue) conditions.Add("Unit = @unit");
 
-                            cmd.CommandText = $"SELECT Timestamp, Address, RValue FROM {tableName} WHERE {string.Join(" AND ", conditions)} ORDER BY Timestamp DESC";
+                            cmd.CommandText = $"SELECT Timestamp, Address, RValue, IValue, Unit FROM {tableName} WHERE {string.Join(" AND ", conditions)} ORDER BY Timestamp DESC";
 
                             // Bounds are compared as ISO text, so start and end must have the same
                             // DateTimeKind as the stored timestamps or the comparison can shift by
@@ -149,6 +150,8 @@ namespace FENDARIA
                                         Timestamp = DateTime.Parse(reader.GetString(0), null, DateTimeStyles.RoundtripKind),
                                         Address = Convert.ToByte(reader.GetInt32(1)),
                                         RValue = reader.GetDouble(2),
+                                        IValue = reader.GetDouble(3),
+                                        Unit = reader.GetInt32(4),
                                     });
                                 }
                             }
@@ -389,7 +392,7 @@ namespace FENDARIA
                             // first, so the result is the newest 100 of the earliest months that
                             // have data, not of the whole range.
                             cmd.CommandText = $@"
-                                SELECT Timestamp, Address, RValue
+                                SELECT Timestamp, Address, RValue, IValue, Unit
                                 FROM {tableName}
                                 WHERE {string.Join(" AND ", conditions)}
                                 ORDER BY Timestamp DESC
@@ -409,6 +412,8 @@ namespace FENDARIA
                                         Timestamp = DateTime.Parse(reader.GetString(0), null, DateTimeStyles.RoundtripKind),
                                         Address = Convert.ToByte(reader.GetInt32(1)),
                                         RValue = reader.GetDouble(2),
+                                        IValue = reader.GetDouble(3),
+                                        Unit = reader.GetInt32(4),
                                     });
                                 }
                             }

@@ -55,7 +55,6 @@ namespace FENDARIA
                 FormBorderStyle = FormBorderStyle.FixedToolWindow,
                 StartPosition = FormStartPosition.CenterScreen,
                 ShowInTaskbar = false,
-                TopMost = true,
                 ClientSize = new Size(320, 80)
             };
             messageForm.Controls.Add(new Label
@@ -71,7 +70,7 @@ namespace FENDARIA
             {
                 closeTimer.Stop();
                 closeTimer.Dispose();
-                messageForm.Close();
+                messageForm.Dispose();
             };
             messageForm.Show();
             closeTimer.Start();
