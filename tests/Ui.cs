@@ -17,6 +17,13 @@ namespace FENDARIA.Tests
     /// <summary>Drives the program's windows as a user does: waits, answers dialogs, clicks.</summary>
     static class Ui
     {
+        /// <summary>The language Program.Main starts in.</summary>
+        public static void English()
+        {
+            Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("en-US");
+            LanguageManager.SetLanguage("en-US");
+        }
+
         public static T Get<T>(object o, string name)
         {
             for (Type t = o.GetType(); t != null; t = t.BaseType)
@@ -169,8 +176,7 @@ namespace FENDARIA.Tests
         /// <summary>A first start: no sites.dat, default settings, English as Program.Main sets it.</summary>
         public static void Fresh(params SiteData[] sites)
         {
-            System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("en-US");
-            LanguageManager.SetLanguage("en-US");
+            Ui.English();
             string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sites.dat");
             File.Delete(file);
             var settings = FENDARIA.Properties.Settings.Default;
