@@ -9,9 +9,9 @@ gcc -shared -fPIC -o stubs/ptyfix.so stubs/ptyfix.c -ldl
 
 runner=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe
 export MONO_IOMAP=all FONTCONFIG_FILE=$PWD/stubs/fonts.conf LD_PRELOAD=$PWD/stubs/ptyfix.so
-xvfb=; [ -n "$DISPLAY" ] || xvfb="xvfb-run -a -s -screen\ 0\ 1400x900x24"
+xvfb=(); [ -n "$DISPLAY" ] || xvfb=(xvfb-run -a -s "-screen 0 1400x900x24")
 status=0
-$xvfb mono "$runner" tests/bin/Debug/net48/FENDARIA.Tests.dll -parallel none -noshadow -xml tests/bin/results.xml "$@" || status=$?
+"${xvfb[@]}" mono "$runner" tests/bin/Debug/net48/FENDARIA.Tests.dll -parallel none -noshadow -xml tests/bin/results.xml "$@" || status=$?
 python3 -c "
 import xml.etree.ElementTree as E
 a = E.parse('tests/bin/results.xml').getroot().find('assembly')

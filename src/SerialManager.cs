@@ -46,7 +46,20 @@ namespace FENDARIA
 
             // Mono 的 SerialPort 不触发 DataReceived：后台线程轮询接收缓冲，经 OnDataReceived 交出数据，串口关闭即结束
             if (Type.GetType("Mono.Runtime") != null)
-                new Thread(() => { try { while (Port.IsOpen) { if (Port.BytesToRead > 0) OnDataReceived(Port, null); else Thread.Sleep(10); } } catch (Exception) { } }) { IsBackground = true }.Start();
+            {
+                new Thread(() =>
+                {
+                    try
+                    {
+                        while (Port.IsOpen)
+                        {
+                            if (Port.BytesToRead > 0) OnDataReceived(Port, null);
+                            else Thread.Sleep(10);
+                        }
+                    }
+                    catch (Exception) { } // 读取中串口被关闭，线程结束
+                }) { IsBackground = true }.Start();
+            }
 
             PortStatusChanged?.Invoke(true); // 串口开始状态是开启状态
         }

@@ -128,21 +128,15 @@ namespace FENDARIA.Tests
     sealed class Line : IDisposable
     {
         public const string Port = "/dev/ttyUSB7";
-        public const string Sample = @"{
-          ""devices"": {
-            ""1"": {""r"": 3.25, ""i"": 12.5, ""unit"": ""mA"", ""r_alarm"": 10, ""i_alarm"": 100, ""mode"": 0, ""line_r"": 1.5, ""temp"": 25.3},
-            ""2"": {""r"": 15.8, ""i"": 2.4, ""unit"": ""A"", ""r_alarm"": 10, ""i_alarm"": 3000, ""mode"": 1, ""line_r"": 0.8, ""temp"": -2.5, ""check_36"": false},
-            ""3"": {""r"": 4.1, ""r_alarm"": 0, ""mode"": 0, ""line_r"": 2.0, ""temp"": 18.0}
-          },
-          ""module"": {""host"": ""iot.example.com"", ""port"": 12008, ""interval"": 10, ""user"": ""root"", ""password"": ""public""}
-        }";
+        /// <summary>The sample device file of the README.</summary>
+        public static string Sample => File.ReadAllText(Path.Combine(Ui.Root, "stubs", "devices.json"));
 
         private readonly Process process;
         private readonly string file = Path.GetTempFileName();
 
-        public Line(string json = Sample)
+        public Line(string json = null)
         {
-            File.WriteAllText(file, json);
+            File.WriteAllText(file, json ?? Sample);
             process = Process.Start(new ProcessStartInfo("python3", $"stubs/device.py --devices {file} --port {Port}")
             {
                 WorkingDirectory = Ui.Root,

@@ -11,12 +11,11 @@ using System.Linq;
 namespace System.Windows.Forms.DataVisualization.Charting
 {
     public enum SeriesChartType { Line }
-    public enum MarkerStyle { None, Square, Circle }
+    public enum MarkerStyle { None, Circle }
     public enum Docking { Top, Right, Bottom, Left }
     public enum DateTimeIntervalType { Auto }
     public enum ChartElementType { Nothing, PlottingArea, DataPoint }
-    [Flags]
-    public enum ScrollBarButtonStyles { None = 0, SmallScroll = 1, ResetZoom = 2, All = 3 }
+    public enum ScrollBarButtonStyles { None, All }
 
     /// <summary>A list that tells its owner when an element is added.</summary>
     public class ElementCollection<T> : Collection<T>
@@ -174,7 +173,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
     public class ChartArea
     {
-        public string Name { get; set; }
         public Axis AxisX { get; } = new Axis();
         public Axis AxisY { get; } = new Axis();
     }
@@ -287,7 +285,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
     public class DataPoint
     {
-        public DataPoint() : this(0, 0) { }
         public DataPoint(double xValue, double yValue)
         {
             XValue = xValue;
