@@ -10,7 +10,7 @@ Modbus exception reply.
 
     python3 stubs/device.py --devices stubs/devices.json [--port /dev/ttyUSB0]
 """
-import argparse, json, os, signal, sys, tty
+import argparse, json, os, signal, sys, time, tty
 
 REGISTERS = range(0x01, 0x0D)
 
@@ -151,6 +151,7 @@ def main():
         while True:
             answer = line.feed(os.read(master, 4096))
             if answer:
+                time.sleep(len(answer) * 10 / 9600)  # the time the answer takes on a 9600-baud line
                 os.write(master, answer)
     finally:
         os.remove(args.port)

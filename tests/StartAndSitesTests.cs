@@ -29,12 +29,11 @@ namespace FENDARIA.Tests
                 bool mainShownDuringDialog = true;
                 string[] listed = null;
                 var before = Application.OpenForms.OfType<Form1>().ToList();
-                Ui.When(f => f is Form3, f =>
+                Form1 main = Ui.StartMain(Line.Port, f =>
                 {
                     mainShownDuringDialog = Application.OpenForms.OfType<Form1>().Except(before).Any(m => m.Visible);
                     listed = Ui.Find<ComboBox>(f, "comports").Items.Cast<string>().ToArray();
                 });
-                Form1 main = Ui.StartMain(Line.Port);
 
                 Assert.False(mainShownDuringDialog);
                 Assert.Contains(Line.Port, listed);

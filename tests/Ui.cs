@@ -91,11 +91,12 @@ namespace FENDARIA.Tests
 
         public static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).FirstOrDefault();
 
-        /// <summary>Starts Form1 as Program does: the port dialog first, answered by opening the port.</summary>
-        public static Form1 StartMain(string port)
+        /// <summary>Starts Form1 as Program does: the port dialog first (seen by onDialog), answered by opening the port.</summary>
+        public static Form1 StartMain(string port, Action<Form> onDialog = null)
         {
             When(f => f is Form3, f =>
             {
+                onDialog?.Invoke(f);
                 var ports = Find<ComboBox>(f, "comports");
                 ports.SelectedItem = port;
                 Find<Button>(f, "OpenPortButton").PerformClick();
