@@ -126,7 +126,8 @@ public class FormHistory : Form
     /// </summary>
     private void CreateChart()
     {
-        // 清除现有控件
+        // 清除现有控件，释放上一次的图表
+        this.chart1?.Dispose();
         this.PageChart.Controls.Clear();
 
         // With no records the chart page is left empty, because the code below indexes the first
@@ -497,6 +498,7 @@ public class FormHistory : Form
         {
             deviceHistoryRecords.Clear();
             this.dataGridView1.Rows.Clear();
+            this.CreateChart(); // 图表页随表格一起清空
 
             var temp = dateTimePicker1.Text.Split('-');
 
@@ -550,6 +552,7 @@ public class FormHistory : Form
         {
             deviceHistoryRecords.Clear();
             this.dataGridView1.Rows.Clear();
+            this.CreateChart(); // 图表页随表格一起清空
 
             var temp = dateTimePicker1.Text.Split('-');
 

@@ -222,9 +222,9 @@ namespace FENDARIA
                 writer.WriteLine("Timestamp,Address,RValue");
                 foreach (var r in records)
                 {
-                    // The timestamp and value are written with the current culture, so on a
-                    // comma-decimal locale RValue adds an extra CSV column.
-                    writer.WriteLine($"{r.Timestamp:o},{r.Address},{r.RValue}");
+                    // The value is written with the invariant culture, so a comma-decimal locale
+                    // adds no extra CSV column.
+                    writer.WriteLine($"{r.Timestamp:o},{r.Address},{r.RValue.ToString(CultureInfo.InvariantCulture)}");
                 }
             }
         }
@@ -378,8 +378,8 @@ namespace FENDARIA
                 {
                     conn.Open();
 
-                    // 从月份数据的数据库中获取前100条条数据
-                    foreach (DateTime month in existingMonths)
+                    // 从月份数据的数据库中获取前100条条数据（从最新的月份开始）
+                    foreach (DateTime month in existingMonths.OrderByDescending(m => m))
                     {
                         var tableName = GetTableName(month);
                         using (var cmd = conn.CreateCommand())
@@ -388,9 +388,8 @@ namespace FENDARIA
                             if (address.HasValue) conditions.Add("Address = @addr");
                             if (unit.HasValue) conditions.Add("Unit = @unit");
 
-                            // Each month is capped at 100 rows, and months are visited oldest
-                            // first, so the result is the newest 100 of the earliest months that
-                            // have data, not of the whole range.
+                            // Each month is capped at 100 rows, and months are visited newest
+                            // first, so the result is the newest 100 of the whole range.
                             cmd.CommandText = $@"
                                 SELECT Timestamp, Address, RValue, IValue, Unit
                                 FROM {tableName}

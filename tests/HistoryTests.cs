@@ -95,6 +95,28 @@ namespace FENDARIA.Tests
         }
 
         [Fact]
+        public void Top100_AreTheNewestOfTheYear_AndTheCsvKeepsItsColumns()
+        {
+            var june = new DateTime(2022, 6, 1);
+            history.DeleteMonth(june);
+            history.DeleteMonth(june.AddMonths(1));
+            for (int i = 0; i < 100; i++) Store(june.AddMinutes(i), 8, 1, 0, 0);
+            Store(june.AddMonths(1), 8, 2.5, 0, 0);
+
+            var top = history.GetYearTop100Records(2022, 8);
+            Assert.Equal(new[] { 2.5, 1 }, top.Take(2).Select(r => r.RValue));
+            Assert.Equal(100, top.Count);
+
+            string file = Path.GetTempFileName();
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try { history.ExportToCsv(file, june.AddMonths(1), june.AddMonths(2), 8); }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+            Assert.EndsWith(",8,2.5", File.ReadAllLines(file)[1]);
+            File.Delete(file);
+        }
+
+        [Fact]
         public void MonthTables_ARangeAcrossAYear_AndAMonthWithoutTable()
         {
             history.DeleteMonth(new DateTime(2024, 11, 1));
