@@ -50,6 +50,7 @@ namespace FENDARIA
         private System.Windows.Forms.Label LabelDTUnit;
         private System.Windows.Forms.ProgressBar progressBar1;
         private System.Windows.Forms.Button ButtonHistory;
+        private System.Windows.Forms.Timer timeCheck; // 自检结果读取的延时
 
         /// <summary>
         /// The handler is attached here and detached in Form4_FormClosing.
@@ -84,6 +85,7 @@ namespace FENDARIA
                 ButtonSetRAlarm.Enabled = false;
                 ButtonSetLineR.Enabled = false;
                 ButtonSetIAlarm.Enabled = false;
+                ButtonHistory.Enabled = false;
 
             }
             else
@@ -250,6 +252,7 @@ namespace FENDARIA
             // Unsubscribing first stops replies from reaching the form while polling shuts down.
             // siteName is copied back so the caller can read the edited name.
             serial.DataReceived -= Serial_DataReceived;
+            timeCheck?.Dispose(); // 自检等待中关闭：不再读取自检结果
             pollingSingle?.StopPollingAsync();
             System.Windows.Forms.Application.DoEvents();
         }
@@ -332,7 +335,7 @@ namespace FENDARIA
                     {
                         Utils.ShowNonBlockingMessage(LanguageManager.GetString("Form4_Checking"), 3000);
 
-                        var timeCheck = new System.Windows.Forms.Timer { Interval = 3000, Enabled = false };
+                        timeCheck = new System.Windows.Forms.Timer { Interval = 3000, Enabled = false };
                         timeCheck.Tick += (s, e) =>
                         {
                             Serial_sendData(code, data, false);
@@ -398,6 +401,8 @@ namespace FENDARIA
                 }
             }
             
+            // A form closed while the command was pending has stopped polling; it stays stopped.
+            if (this.IsDisposed || !this.Visible) return;
             pollingSingle.StartPolling();
 
             // Buttons come back 2 s after polling restarts.

@@ -69,7 +69,8 @@ namespace FENDARIA
             catch (Exception ex)
             {
                 MessageBox.Show($"初始化失败: {ex.Message}");
-                this.Close();
+                // 构造中的窗体关不掉，Run 会拿到已释放的窗体：直接结束程序
+                Environment.Exit(1);
             }
         }
         protected override CreateParams CreateParams
@@ -292,11 +293,12 @@ namespace FENDARIA
             if (index >= 0 && index <= 255 && devicesAll != null && devicesAll.Count > index && devicesAll[index].isTimeOut && siteList.Count > 0)
             {
                 Console.WriteLine($"{addr}设备超时");
-                Control[] panelControls = this.ParentPanel.Controls.Find($"PanelDItem{addr}", true);
-                Control[] itemRControls = panelControls[0].Controls.Find($"DItemRValue{addr}", true);
-                itemRControls[0].ForeColor = Color.White;
                 this.Invoke(new MethodInvoker(() =>
                 {
+                    // 控件只在界面线程查找和修改
+                    Control[] panelControls = this.ParentPanel.Controls.Find($"PanelDItem{addr}", true);
+                    Control[] itemRControls = panelControls[0].Controls.Find($"DItemRValue{addr}", true);
+                    itemRControls[0].ForeColor = Color.White;
                     if (siteList.Count >= index + 1)
                     {
                         siteList[index].RValue = LanguageManager.GetString("Message_TimeOut");
@@ -312,7 +314,14 @@ namespace FENDARIA
         private void resetPanel()
         {
             this.pollingAll?.StopPollingAsync();
-            this.ParentPanel.Controls.Clear();
+            // 控件清空并释放：先解除标签的数据绑定，面板连同其标签、按钮一起释放，再释放各自的字体
+            foreach (Control panel in this.ParentPanel.Controls.Cast<Control>().ToList())
+            {
+                var fonts = panel.Controls.Cast<Control>().Select(c => c.Font).ToList();
+                foreach (Control c in panel.Controls) c.DataBindings.Clear();
+                panel.Dispose();
+                fonts.ForEach(f => f.Dispose());
+            }
             if (this.siteList.Count > siteNum)
             {
                 this.siteList.RemoveRange(siteNum, siteList.Count - siteNum);

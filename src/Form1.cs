@@ -90,7 +90,8 @@ namespace FENDARIA
             catch (Exception ex)
             {
                 MessageBox.Show($"初始化失败: {ex.Message}");
-                this.Close();
+                // 构造中的窗体关不掉，Run 会拿到已释放的窗体：直接结束程序
+                Environment.Exit(1);
             }
             // With Opaque set, the background is not erased first, and OnPaint draws the whole
             // client area itself.
@@ -415,10 +416,12 @@ namespace FENDARIA
                 {
                     BinaryFormatter formatter = new BinaryFormatter();
                     // The binder limits which types sites.dat may name. Any other type throws
-                    // SerializationException and stops the load.
+                    // SerializationException; a refused, empty or damaged file starts with no
+                    // saved sites, as if it were absent.
                     formatter.Binder = new SiteListBinder();
                     // The loaded list may be longer than siteNum. resetPanel trims it.
-                    siteList = (List<SiteData>)formatter.Deserialize(fs);
+                    try { siteList = (List<SiteData>)formatter.Deserialize(fs); }
+                    catch (Exception) { siteList = new List<SiteData>(); }
                 }
             }
             resetPanel();
@@ -498,13 +501,13 @@ namespace FENDARIA
             if (index >= 0 && index <= 255 && devicesAll != null && devicesAll.Count > index && devicesAll[index].isTimeOut && siteList.Count > 0)
             {
                 Console.WriteLine($"{addr}设备超时");
-                var subPanel = ParentPanel.Controls.Find($"PanelDItem{addr}", true);
-                var labelR = subPanel[0].Controls.Find($"DItemRValue{addr}", true);
-                labelR[0].ForeColor = Color.White;
 
-                // siteList is updated on the UI thread.
+                // The panel labels and siteList are touched only on the UI thread.
                 this.Invoke(new MethodInvoker(delegate
                 {
+                    var subPanel = ParentPanel.Controls.Find($"PanelDItem{addr}", true);
+                    var labelR = subPanel[0].Controls.Find($"DItemRValue{addr}", true);
+                    labelR[0].ForeColor = Color.White;
                     if (siteList.Count >= index + 1)
                     {
                         siteList[index].RValue = LanguageManager.GetString("Message_TimeOut");
@@ -528,7 +531,14 @@ namespace FENDARIA
         /// </summary>
         private void resetPanel()
         {
-            ParentPanel.Controls.Clear();//控件清空
+            // 控件清空并释放：先解除标签的数据绑定，面板连同其标签、按钮一起释放，再释放各自的字体
+            foreach (Control panel in ParentPanel.Controls.Cast<Control>().ToList())
+            {
+                var fonts = panel.Controls.Cast<Control>().Select(c => c.Font).ToList();
+                foreach (Control c in panel.Controls) c.DataBindings.Clear();
+                panel.Dispose();
+                fonts.ForEach(f => f.Dispose());
+            }
             if (siteList.Count > siteNum)
             {
                 siteList.RemoveRange(siteNum, siteList.Count - siteNum);

@@ -107,7 +107,7 @@ namespace FENDARIA
 
         private void Form3_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if ((serial.IsOpen == false) && isFirstOpen)
+            if ((serial?.IsOpen != true) && isFirstOpen)
             {
                 // On first open, leaving without an open port ends the whole process.
                 System.Environment.Exit(0);

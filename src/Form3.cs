@@ -122,7 +122,8 @@ namespace FENDARIA
 
         private void Form3_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (!serial.IsOpen && isFirstOpen)
+            // A null serial counts as closed, as in Form3_Load.
+            if (!(serial?.IsOpen ?? false) && isFirstOpen)
             {
                 // Exit ends the whole process, not only this dialog, so a first launch never
                 // continues past here without an open port.

@@ -215,6 +215,8 @@ namespace FENDARIA
         // 关闭窗口
         private void Form4_FormClosing(object sender, FormClosingEventArgs e)
         {
+            // 先停轮询，关闭指令不会和轮询帧交错
+            pollingSingle?.StopPolling();
             if (serial.IsOpen && devicesSingle != null)
             {
                 // This is written straight to the port, outside PollingManager, and only when
@@ -229,7 +231,6 @@ namespace FENDARIA
             
             // The edited name is copied back so the caller can read it after the dialog closes.
             siteName = SiteName.Text;
-            pollingSingle?.StopPolling();
             Application.DoEvents();
 
             var timer = new System.Windows.Forms.Timer();

@@ -95,8 +95,11 @@ namespace FENDARIA
         private void ButtonReadUrls_Click(object sender, EventArgs e)
         {
             // The list panel is cleared on every click, even when the port is closed and no scan
-            // starts.
-            tableLayoutPanel1.Controls.Clear();
+            // starts: the old address panels are released, and the rows go back to the
+            // designer's one row.
+            while (tableLayoutPanel1.Controls.Count > 0) tableLayoutPanel1.Controls[0].Dispose();
+            tableLayoutPanel1.RowCount = 1;
+            while (tableLayoutPanel1.RowStyles.Count > 1) tableLayoutPanel1.RowStyles.RemoveAt(1);
             if (serial?.IsOpen == true)
             {
                 // Old results are dropped so a rescan never lists an address twice.
@@ -216,7 +219,8 @@ namespace FENDARIA
                     Console.WriteLine("接收数据内容：" + BitConverter.ToString(response));
                     // codeList is a FIFO of tags for requests still waiting for a reply. Each
                     // reply is matched to the oldest tag and consumes it, whether or not it
-                    // parses. An extra or late reply is therefore matched to the wrong request.
+                    // parses; one that does not parse gives the buttons back. An extra or late
+                    // reply is therefore matched to the wrong request.
                     string code = codeList[0];
                     codeList.RemoveAt(0);
                     if (ModbusResponseParser.TryParseResponse(response, out byte deviceId, out byte[] payload))
@@ -346,6 +350,7 @@ namespace FENDARIA
                         }
 
                     }
+                    else ChangeAllButton(true);
                 }
 
             }
@@ -677,13 +682,15 @@ namespace FENDARIA
                     {
                         MessageBox.Show(LanguageManager.GetString("Message_MinAddr"));
                         ComboBoxOldUrl.Text = String.Empty;
+                        return;
                     }
                     // Out-of-range input clears the text, which raises TextChanged again and
-                    // restarts the debounce.
+                    // restarts the debounce; the chosen device and its readings stay as they are.
                     if (result > 255)
                     {
                         MessageBox.Show(LanguageManager.GetString("Message_MaxAddr"));
                         ComboBoxOldUrl.Text = String.Empty;
+                        return;
                     }
                     if (preAddr != string.Empty && preAddr != ComboBoxOldUrl.Text)
                     {

@@ -95,8 +95,10 @@ namespace FENDARIA
 
         private void ButtonReadUrls_Click(object sender, EventArgs e)
         {
-            // 先清除地址显示列表
-            tableLayoutPanel1.Controls.Clear();
+            // 先清除地址显示列表：释放旧的地址面板，行数和行样式回到设计器的一行
+            while (tableLayoutPanel1.Controls.Count > 0) tableLayoutPanel1.Controls[0].Dispose();
+            tableLayoutPanel1.RowCount = 1;
+            while (tableLayoutPanel1.RowStyles.Count > 1) tableLayoutPanel1.RowStyles.RemoveAt(1);
 
 
             if (serial?.IsOpen == true)
@@ -208,8 +210,8 @@ namespace FENDARIA
                     }));
                     Console.WriteLine($"{this.codeList[0]}收到回复" + DateTimeOffset.UtcNow.ToUnixTimeMilliseconds().ToString());
                     // The pending code is removed before parsing. A reply that fails
-                    // TryParseResponse still settles the request: the timer is stopped and no
-                    // timeout message appears.
+                    // TryParseResponse still settles the request: the timer is stopped, no
+                    // timeout message appears and the buttons come back.
                     string nowCode = this.codeList[0];
                     codeList.RemoveAt(0);
                     if (ModbusResponseParser.TryParseResponse(response, out byte addr, out byte[] data))
@@ -286,7 +288,7 @@ namespace FENDARIA
                                     // registers.
                                     if (VALUE[1] == 1) IUnitValue.Text = "A";
                                     else IUnitValue.Text = "mA";
-                                    IValue.Text = (value.ToString("0.0") + IUnitValue.Text == "50000.0A") ? "OL" : value.ToString("0.0");
+                                    IValue.Text = (value.ToString("0.0") + IUnitValue.Text == "5000.0A") ? "OL" : value.ToString("0.0");
                                     ChangeAllButton(true);
                                 }
                                 break;
@@ -331,6 +333,7 @@ namespace FENDARIA
                                 break;
                         }
                     }
+                    else ChangeAllButton(true);
                 }
             }
         }
@@ -396,6 +399,7 @@ namespace FENDARIA
         {
             // 脱离事件
             serial.DataReceived -= Serial_DataReceived;
+            T?.Dispose(); // 关闭后不再有超时处理，也不再发出地址写入
             if (pollingGet485Addr != null)
             {
                 // Not awaited; closing goes on while the poller stops.
@@ -413,7 +417,7 @@ namespace FENDARIA
 
             int oldAddrInt;
             int.TryParse(ComboBoxOldUrl.Text, out oldAddrInt);
-            byte oldAddrByte = Convert.ToByte(oldAddrInt);
+            byte.TryParse(ComboBoxOldUrl.Text, out byte oldAddrByte); // 超出 0-255 不抛异常
             decimal newAddr = UpDownNewUrl.Value;
             byte[] newAddrBytes = Utils.decimalToUshortBytes(newAddr);
             // 先检测旧地址是否存在，根据是否有返回来判断;
@@ -430,9 +434,10 @@ namespace FENDARIA
             // change goes to whatever the box holds at that moment.
             int oldAddrInt;
             int.TryParse(ComboBoxOldUrl.Text, out oldAddrInt);
-            byte oldAddrByte = Convert.ToByte(oldAddrInt);
             try
             {
+                // An address outside 0-255 throws here and is logged below; nothing is sent.
+                byte oldAddrByte = Convert.ToByte(oldAddrInt);
                 // Frame layout: target address, function code, register high byte 0x00, register
                 // low byte from code, then two data bytes, then the CRC from CRC16.AddCRC. With
                 // the high byte fixed at 0, only registers 0–255 are reachable. For reads the two

@@ -82,13 +82,13 @@ namespace FENDARIA
             System.Console.WriteLine(BitConverter.ToString(obj));
 
             int len = obj.Length;
-            // A chunk that does not end in LF (0x0A) is held in receiveData as the start of a
-            // reply. The next chunk that ends in LF is appended to it, and the whole line is
-            // handled. Only one pending chunk is held, and it must fit in 255 bytes.
+            // A chunk that does not end in LF (0x0A) is appended to receiveData as part of a
+            // reply. The next chunk that ends in LF is appended to them, and the whole line is
+            // handled. The held chunks must fit in 255 bytes.
             if (obj[len - 1] != 0x0A)
             {
-                Array.Copy(obj, 0, receiveData, 0, obj.Length);
-                receiveCount = obj.Length;
+                Array.Copy(obj, 0, receiveData, receiveCount, obj.Length);
+                receiveCount += obj.Length;
                 return;
             }
             byte[] totalData = new byte[receiveCount + obj.Length];
@@ -188,11 +188,10 @@ namespace FENDARIA
                             // "OK!\r\n" becomes "OK!.".
                             Utils.ShowNonBlockingMessage(System.Text.RegularExpressions.Regex.Replace(str, @"[\r\n\u2028\u2029]+", "."), 3000);
                         }));
-                        // 成功修改后,再次发送读取
+                        // 成功修改后,再次发送读取：2 秒后在界面线程发送，超时计时器由界面线程启动
                         if (codeList.Count == 0)
                         {
-                            System.Threading.Thread.Sleep(2000);
-                            Serial_GetDeviceInfo();
+                            System.Threading.Tasks.Task.Delay(2000).ContinueWith(t => this.BeginInvoke(new MethodInvoker(Serial_GetDeviceInfo)));
                         }
                     }
                     break;
@@ -206,8 +205,7 @@ namespace FENDARIA
                         }));
                         if (codeList.Count == 0)
                         {
-                            System.Threading.Thread.Sleep(1000);
-                            Serial_GetDeviceInfo();
+                            System.Threading.Tasks.Task.Delay(1000).ContinueWith(t => this.BeginInvoke(new MethodInvoker(Serial_GetDeviceInfo)));
                         }
                     }
                     break;
@@ -237,7 +235,7 @@ namespace FENDARIA
             System.Threading.Thread.Sleep(500);
             if (TextUserName.Text != userName || TextPassword.Text != password)
             {
-                string datas = $"User/Pwd:\"{TextUserName.Text.Trim()}\",\"Pwd\":\"{TextPassword.Text.Trim()}\"";
+                string datas = $"set User=\"{TextUserName.Text.Trim()}\",\"pass\":\"{TextPassword.Text.Trim()}\"";
                 byte[] dataArray = AddEnter(System.Text.Encoding.UTF8.GetBytes(datas));
                 serial.Port.Write(dataArray, 0, dataArray.Length);
                 codeList.Add("setUser");

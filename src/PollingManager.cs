@@ -16,8 +16,9 @@ namespace FENDARIA
 
         private bool _running = false;                        // 是否处于轮询中
         /// <summary>
-        /// Set by the receive callback for any reply outside a setting exchange; only arrival is
-        /// tracked here, the reply content is not checked.
+        /// Set by the receive callback for a reply from the device being polled, outside a setting
+        /// exchange; cleared before each poll frame, so a late reply of an earlier device is not
+        /// counted. Only the address byte is checked here, not the rest of the reply.
         /// </summary>
         private bool _lastResponseReceived = false;           // 上一次应答是否收到
         private int _deviceIndex = 0;                         // 当前设备索引
@@ -110,6 +111,7 @@ namespace FENDARIA
 
                             try
                             {
+                                lock (_lock) _lastResponseReceived = false; // 丢弃上一设备迟到的应答
                                 _serial.Port.Write(frame, 0, frame.Length);
                             }
                             catch (Exception ex)
@@ -294,9 +296,9 @@ namespace FENDARIA
                         }
                     }
                 }
-                else
+                else if (_deviceIndex < _devices.Count && response[0] == _devices[_deviceIndex].Address)
                 {
-                    // 正常轮询的应答
+                    // 正常轮询的应答：只认当前轮询设备地址的应答
                     _lastResponseReceived = true;
                 }
             }
@@ -436,6 +438,11 @@ namespace FENDARIA
             // call StartPolling afterwards.
             await StopPollingAsync();
 
+            // Holds address, function and register; the receive callback compares the reply
+            // against these three bytes. Set before the TCS, so the callback never sees a pending
+            // TCS with the bytes of another command.
+            sendTypeBytes = new byte[] { addr, type, funcCode };
+
             // The TCS is created after polling stops and before the frame is written, so a reply
             // cannot arrive before there is something to complete.
             _settingResponseTcs = new TaskCompletionSource<bool>();
@@ -449,10 +456,6 @@ namespace FENDARIA
             sendData[4] = data[0];
             sendData[5] = data[1];
             AddCRC(sendData);
-
-            // Holds address, function and register; the receive callback compares the reply
-            // against these three bytes.
-            sendTypeBytes = new byte[] { addr, type, funcCode };
 
             try
             {

@@ -27,7 +27,8 @@ namespace FENDARIA
             byte[] buffer = new byte[bytesToRead];
             // Delivers whatever bytes are buffered now, so one Modbus reply may arrive as several
             // chunks or be merged with another.
-            Port.Read(buffer, 0, bytesToRead);
+            int read = Port.Read(buffer, 0, bytesToRead);
+            if (read < bytesToRead) Array.Resize(ref buffer, read); // 只交出实际读到的字节
 
             DataReceived?.Invoke(buffer);
         }

@@ -44,6 +44,7 @@ class Device:
         }
         self.check_passes = {0x0A: spec.get("check_5_1", True), 0x0B: spec.get("check_36", True)}
         self.garbled = spec.get("garbled", False)
+        self.delay = spec.get("delay", 0)  # seconds before the device answers
 
     def write(self, reg, value):
         # Writing 1 to a self-check register runs the check; reading it then gives 1 (pass) or 0.
@@ -69,6 +70,7 @@ class Line:
         dev = self.devices.get(addr)
         if dev is None:
             return b""
+        time.sleep(dev.delay)
         if func == 0x03:
             if reg not in REGISTERS or value < 1 or reg + value - 1 not in REGISTERS:
                 return self.frame(addr, bytes([0x83, 0x02]))
@@ -103,7 +105,7 @@ class Line:
                 return b"ERROR\r\n"
             m["host"], m["port"], m["interval"] = parts[1], parts[2], parts[3]
             return b"OK!\r\n"
-        if line.startswith("User/Pwd:"):
+        if line.startswith("set User="):
             parts = line.split('"')
             if len(parts) != 7:
                 return b"ERROR\r\n"
@@ -116,7 +118,7 @@ class Line:
         self.buf += data
         out = b""
         while self.buf:
-            if self.buf[:4] in (b"get ", b"dst=", b"User"):
+            if self.buf[:4] in (b"get ", b"dst=", b"set "):
                 end = self.buf.find(b"\r\n")
                 if end < 0:
                     break

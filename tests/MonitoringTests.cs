@@ -45,6 +45,19 @@ namespace FENDARIA.Tests
         }
 
         [Fact]
+        public void MainWindow_ALateReply_IsNotTakenForTheNextSitesAnswer()
+        {
+            Sites.Fresh(Sites.Site(0), Sites.Site(0));
+            // site 1 answers after its time-out, while the silent site 2 is polled
+            using (new Line(@"{""devices"": {""1"": {""r"": 3.25, ""delay"": 1.6}}}"))
+            {
+                Form1 main = Ui.StartMain(Line.Port);
+                Assert.True(Ui.Pump(() => Label(main, "DItemRValue2").Text == "Timeout", 10000));
+                Ui.CloseMain(main);
+            }
+        }
+
+        [Fact]
         public void MainWindow_AlarmRules()
         {
             Sites.Fresh(Sites.Site(0), Sites.Site(0), Sites.Site(0), Sites.Site(0), Sites.Site(0), Sites.Site(1));
@@ -111,6 +124,34 @@ namespace FENDARIA.Tests
                     Assert.Equal(expected, shown[0]);
                 }
                 form.Close();
+                serial.Close();
+            }
+        }
+
+        [Fact]
+        public void SiteWindow_ClosedDuringASettingOrASelfCheck_LeavesPollingStopped()
+        {
+            Ui.English();
+            using (var line = new Line())
+            {
+                SerialManager serial = line.Open();
+                foreach (string button in new[] { "ButtonSetRAlarm", "Button5Dot1R" })
+                {
+                    var form = new Form4(serial) { siteUrl = 1 };
+                    form.Show();
+                    Assert.True(Ui.Pump(() => Ui.Find<Button>(form, button).Enabled));
+                    var polling = Ui.Get<PollingManager>(form, "pollingSingle");
+                    var shown = new List<string>();
+                    var answer = Ui.When(Ui.IsMessageBox, f => { shown.Add(Ui.MessageText(f)); f.DialogResult = DialogResult.OK; });
+                    Ui.Find<Button>(form, button).PerformClick();
+                    // the write still awaits its echo; the self-check is in its 3 s wait for the result
+                    if (button == "Button5Dot1R") Assert.True(Ui.Pump(() => Ui.Notices().Contains("Self-checking...")));
+                    form.Close();
+                    Ui.Wait(4000);
+                    answer.Dispose();
+                    Assert.False(polling.IsRunning);
+                    Assert.DoesNotContain("5.1 Ω self-check passed", shown);
+                }
                 serial.Close();
             }
         }

@@ -73,6 +73,25 @@ namespace FENDARIA.Tests
         }
 
         [Fact]
+        public void Read485_ABadReplyOrAnAddressOver255_GivesTheButtonsBack()
+        {
+            using (var line = new Line(Line.Sample.Replace(@"""3"": {", @"""5"": {""r"": 1, ""garbled"": true}, ""3"": {")))
+            {
+                SerialManager serial = line.Open();
+                Form5 form = Open485(serial);
+                ChooseAddress(form, "5");
+                Assert.Equal("", Read(form, "ButtonReadR", "RValue")); // bad CRC
+
+                List<string> shown = Ui.AnswerMessage(DialogResult.OK);
+                Ui.Find<ComboBox>(form, "ComboBoxOldUrl").Text = "300"; // read before the box refuses it
+                Read(form, "ButtonReadI", "IValue");
+                Assert.Equal(new[] { "The address cannot be above 255" }, shown);
+                form.Close();
+                serial.Close();
+            }
+        }
+
+        [Fact]
         public void ChangeAddress485_MovesTheDevice_AndRefusesATakenAddress()
         {
             using (var line = new Line())
@@ -122,6 +141,15 @@ namespace FENDARIA.Tests
                 Assert.True(Ui.Pump(() => Ui.Get<string>(form, "userName") == "admin", 12000));
                 Assert.Equal("mqtt.local", Ui.Get<string>(form, "ipAddr"));
                 Assert.Equal(30, Ui.Get<int>(form, "intervalTime"));
+
+                // the module takes a setting, then misses the re-read: its time-outs still run
+                Ui.Find<TextBox>(form, "TextPortNum").Text = "1883";
+                Ui.Find<Button>(form, "Set4GInfoButton").PerformClick();
+                Assert.True(Ui.Pump(() => Ui.Notices().Contains("OK!.")));
+                line.Pause();
+                var pending = Ui.Get<List<string>>(form, "codeList");
+                Assert.True(Ui.Pump(() => pending.Count == 2, 6000));
+                Assert.True(Ui.Pump(() => pending.Count == 0, 8000));
                 form.Close();
                 serial.Close();
             }

@@ -58,8 +58,10 @@ namespace FENDARIA.Tests
                 Assert.NotNull(Ui.Find<Control>(main, "PanelDItem2"));
                 Assert.Null(Ui.Find<Label>(main, "DItemAValue2"));
 
+                Control removed = Ui.Find<Control>(main, "PanelDItem1");
                 List<string> asked = Ui.AnswerMessage(DialogResult.Yes);
                 Ui.Click(Ui.Find<Label>(main, "LabelDItemDel1"));
+                Assert.True(removed.IsDisposed);
 
                 Assert.Equal(new[] { LanguageManager.GetString("Message_DelSite") }, asked);
                 Assert.Equal(new[] { 1 }, SiteList(main).Select(s => s.VersionCode));
@@ -100,6 +102,23 @@ namespace FENDARIA.Tests
                 Assert.Equal("010-5551234", Ui.Find<Label>(again, "TelephoneNum").Text);
                 Ui.CloseMain(again);
             }
+        }
+
+        [Fact]
+        public void Start_WithADamagedSitesFile_ShowsTheSitesOfTheSettings()
+        {
+            Sites.Fresh(Sites.Site(1));
+            File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sites.dat"), ""); // a save that failed
+            using (new Line())
+            {
+                var refusal = Ui.When(Ui.IsMessageBox, f => f.DialogResult = DialogResult.OK);
+                Form1 main = Ui.StartMain(Line.Port);
+                refusal.Dispose();
+                Assert.True(main.Visible);
+                Assert.Equal(new[] { 0 }, SiteList(main).Select(s => s.VersionCode));
+                Ui.CloseMain(main);
+            }
+            using (var dialog = new Form3(null, false)) { dialog.Show(); dialog.Close(); } // no serial manager: closed
         }
 
         [Fact]

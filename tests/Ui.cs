@@ -58,8 +58,8 @@ namespace FENDARIA.Tests
         public static Form Open(Func<Form, bool> match) =>
             Application.OpenForms.Cast<Form>().ToList().FirstOrDefault(f => f.Visible && !f.IsDisposed && match(f));
 
-        /// <summary>Once a matching window is shown (modal ones too), acts on it.</summary>
-        public static void When(Func<Form, bool> match, Action<Form> act)
+        /// <summary>Once a matching window is shown (modal ones too), acts on it; disposing the timer stops waiting.</summary>
+        public static System.Windows.Forms.Timer When(Func<Form, bool> match, Action<Form> act)
         {
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (s, e) =>
@@ -71,6 +71,7 @@ namespace FENDARIA.Tests
                 act(form);
             };
             timer.Start();
+            return timer;
         }
 
         public static bool IsMessageBox(Form f) => f.GetType().Name == "MessageBoxForm";
@@ -154,6 +155,9 @@ namespace FENDARIA.Tests
             serial.Open(Port, 9600);
             return serial;
         }
+
+        /// <summary>Stops the stand-in where it is: the line stays, nothing answers.</summary>
+        public void Pause() => Process.Start("kill", $"-STOP {process.Id}").WaitForExit();
 
         public void Dispose()
         {
