@@ -138,12 +138,12 @@ namespace FENDARIA
 
             string hex = BitConverter.ToString(response).Replace("-", " ");
             Console.WriteLine("接收数据内容：" + hex);
-            deviceIndex = (int)pollingSingle.CurrentDeviceIndex;
+            deviceIndex = pollingSingle.CurrentDeviceIndex;
             if (deviceIndex < 0 || deviceIndex >= devicesSingle.Count)
             {
                 return;
             }
-            commandIndex = (int)pollingSingle.CurrentCommandIndex;
+            commandIndex = pollingSingle.CurrentCommandIndex;
 
             if (commandIndex < 0 || commandIndex >= devicesSingle[deviceIndex].Commands.Count) { return; }
             // The bar's Maximum is 1. The first valid reply fills it, and the next one hides it
@@ -466,10 +466,10 @@ namespace FENDARIA
         {
             // Polling pauses while the modal history dialog is shown and resumes after it closes.
             pollingSingle?.StopPolling();
-            using (FENDARIA.FormHistory addForm = new FENDARIA.FormHistory((byte)siteUrl))
+            using (FormHistory historyForm = new FormHistory((byte)siteUrl))
             {
 
-                System.Windows.Forms.DialogResult result = addForm.ShowDialog();
+                historyForm.ShowDialog();
 
 
                 pollingSingle?.StartPolling();

@@ -362,7 +362,7 @@ namespace FENDARIA
                             deviceHistoryRecord.RValue = R >= 206 ? 205 : R;
                             deviceHistoryRecord.IValue = A >= 201 ? 200 : A;
                             deviceHistoryRecord.Timestamp = DateTime.Now;
-                            deviceHistoryRecord.Unit = (int)registers[7];
+                            deviceHistoryRecord.Unit = registers[7];
 
                             Console.WriteLine($"deviceHistoryRecord.Address，{deviceHistoryRecord.Address}");
                             history.Save(deviceHistoryRecord);
@@ -1010,7 +1010,7 @@ namespace FENDARIA
             pollingAll?.StopPollingAsync();
             using (Form5 form5 = new Form5(serial))
             {
-                DialogResult result = form5.ShowDialog();
+                form5.ShowDialog();
                 updateDeviceList();
             }
         }
@@ -1020,7 +1020,7 @@ namespace FENDARIA
             pollingAll?.StopPollingAsync();
             using (Form6 form6 = new Form6(serial))
             {
-                DialogResult result = form6.ShowDialog();
+                form6.ShowDialog();
                 updateDeviceList();
             }
         }
@@ -1070,7 +1070,7 @@ namespace FENDARIA
         {
             using (FormHelp helpForm = new FormHelp())
             {
-                DialogResult result = helpForm.ShowDialog();
+                helpForm.ShowDialog();
             }
         }
     }

@@ -415,11 +415,6 @@ namespace FENDARIA
                 return;
             }
 
-            int oldAddrInt;
-            int.TryParse(ComboBoxOldUrl.Text, out oldAddrInt);
-            byte.TryParse(ComboBoxOldUrl.Text, out byte oldAddrByte); // 超出 0-255 不抛异常
-            decimal newAddr = UpDownNewUrl.Value;
-            byte[] newAddrBytes = Utils.decimalToUshortBytes(newAddr);
             // 先检测旧地址是否存在，根据是否有返回来判断;
             Serial_SendData(0x02, new byte[] { 0x00, 0x01 }, 0x03);
             // 添加查询指令集合

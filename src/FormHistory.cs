@@ -163,7 +163,6 @@ public class FormHistory : Form
         chartArea1.AxisX.ScrollBar.Enabled = true;   // 显示滚动条
 
         // 滚动条样式
-        chartArea1.AxisX.ScrollBar.Enabled = true;
         chartArea1.AxisX.ScrollBar.ButtonStyle = ScrollBarButtonStyles.All;//All全部，SmallDecrement左箭头，SmallIncrement右箭头，
         //DecrementLargeDecrement左箭头和后侧背景，IncrementLargeIncrement右箭头前侧背景，ThumbTracker拉动条，
         //ResetZoom标记缩放标志，All全部，PageScroll继续缩范围滚动, None不显示范围滚动
@@ -336,8 +335,6 @@ public class FormHistory : Form
         {
             try
             {
-                // 计算拖拽偏移量（像素）
-                int deltaX = mouseDownPoint.X - e.X;
                 // The offset is in axis units between the last recorded pointer position and the
                 // current one.
                 double deltaValue = chartArea1.AxisX.PixelPositionToValue(mouseDownPoint.X) -
@@ -467,10 +464,8 @@ public class FormHistory : Form
         {
             // The row number is the count of rows added so far plus one, so numbering starts at 1.
             int cur_no = this.dataGridView1.Rows.Count;
-            string rUnit = string.Empty;
-            string iUnit = string.Empty;
             // 0-mA 1-A
-            iUnit = record.Unit == 0 ? "mA" : "A";
+            string iUnit = record.Unit == 0 ? "mA" : "A";
 
             this.dataGridView1.Rows.Add(new object[] {
                 cur_no + 1,
