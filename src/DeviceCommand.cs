@@ -5,7 +5,7 @@ namespace FENDARIA
     public class DeviceCommand
     {
         public string Name { get; set; }
-        public byte FunctionCode { get; set; }
+        public byte Register { get; set; }
         public int TimeoutMs { get; set; } = 1000;
         /// <summary>
         /// Stays null until the command has produced a value, with LastTime set alongside it.
@@ -16,10 +16,10 @@ namespace FENDARIA
         /// <summary>
         /// The timeout is in milliseconds and overrides the 1000 ms property default.
         /// </summary>
-        public DeviceCommand(string name, byte funcCode, int timeout = 1000)
+        public DeviceCommand(string name, byte register, int timeout = 1000)
         {
             Name = name;
-            FunctionCode = funcCode;
+            Register = register;
             TimeoutMs = timeout;
         }
     }

@@ -180,14 +180,14 @@ namespace FENDARIA
                 }
 
                 string commandName = devicesSingle[deviceIndex].Commands[commandIndex].Name;
-                byte commandCode = devicesSingle[deviceIndex].Commands[commandIndex].FunctionCode;
-                Console.WriteLine($"地址: {address:X2}, 功能码: {commandCode:X2} ({commandName}), 数据字(共{registerCount}个): {string.Join(", ", registerValues)}");
+                byte register = devicesSingle[deviceIndex].Commands[commandIndex].Register;
+                Console.WriteLine($"地址: {address:X2}, 寄存器: {register:X2} ({commandName}), 数据字(共{registerCount}个): {string.Join(", ", registerValues)}");
                 // Only 12-register replies are used. Register 2 is the resistance alarm, 4 the
                 // mode (0 real, 1 control), 5 the line resistance in tenths of an ohm, 8 the
                 // current alarm and 11 the temperature.
                 if (registerCount == 12)
                 {
-                    switch (commandCode)
+                    switch (register)
                     {
                         case 1:
                             // Raw values above 500 are clamped because the control's Maximum is

@@ -185,15 +185,15 @@ namespace FENDARIA
                     values[i] = (ushort)((response[offset] << 8) | response[offset + 1]);
                 }
                 string cmdName = devicesAll[deviceIndex].Commands[commandIndex].Name;
-                byte functionCode = devicesAll[deviceIndex].Commands[commandIndex].FunctionCode;
+                byte register = devicesAll[deviceIndex].Commands[commandIndex].Register;
                 Console.WriteLine(
                     $"地址: {address:X2}, " +
-                    $"功能码: {functionCode:X2} ({cmdName}), " +
+                    $"寄存器: {register:X2} ({cmdName}), " +
                     $"数据字(共{values.Length}个): {string.Join(", ", values)}"
                 );
                 if (values.Length == 3)
                 {
-                    switch (functionCode)
+                    switch (register)
                     {
                         case 0x0C:
                             double r = values[1] / Math.Pow(10, values[2]);

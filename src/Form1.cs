@@ -243,8 +243,8 @@ namespace FENDARIA
                 }
 
                 string name = devicesAll[deviceIndex].Commands[commandIndex].Name;
-                byte functionCode = devicesAll[deviceIndex].Commands[commandIndex].FunctionCode;
-                Console.WriteLine($"地址: {address:X2}, 功能码: {functionCode:X2} ({name}), 数据字(共{count}个): {string.Join(", ", registers)}");
+                byte register = devicesAll[deviceIndex].Commands[commandIndex].Register;
+                Console.WriteLine($"地址: {address:X2}, 寄存器: {register:X2} ({name}), 数据字(共{count}个): {string.Join(", ", registers)}");
 
                 // Fewer than 12 registers means a short or foreign reply. Returning here also
                 // keeps the reads of registers 0 to 8 below in range.
@@ -253,8 +253,8 @@ namespace FENDARIA
                     return;
                 }
 
-                // The function code comes from the command being polled, not from the reply bytes.
-                switch (functionCode)
+                // The register comes from the command being polled, not from the reply bytes.
+                switch (register)
                 {
                     case 0x01:
                         // 更新下限阈值——电阻

@@ -60,8 +60,8 @@ namespace FENDARIA
                 {
                     Commands = new List<DeviceCommand>
                     {
-                        new DeviceCommand("电压及页面", 0x0F, 1000),  //功能码：0x0F，名称：电压及页面
-                        new DeviceCommand("电阻及报警值", 0x0C, 1000),  //功能码：0x0C，名称：电阻及报警值
+                        new DeviceCommand("电压及页面", 0x0F, 1000),  //寄存器：0x0F，名称：电压及页面
+                        new DeviceCommand("电阻及报警值", 0x0C, 1000),  //寄存器：0x0C，名称：电阻及报警值
                     }
                 };
                 devicesSingle.Add(siteSelect);
@@ -141,10 +141,10 @@ namespace FENDARIA
                     }
 
                     string commandName = devicesSingle[deviceIndex].Commands[commandIndex].Name;
-                    byte functionCode = devicesSingle[deviceIndex].Commands[commandIndex].FunctionCode;
-                    Console.WriteLine($"地址: {address:X2}, 功能码: {functionCode:X2} ({commandName}), 数据字(共{dataWordCount}个): {string.Join(", ", dataWords)}");
+                    byte register = devicesSingle[deviceIndex].Commands[commandIndex].Register;
+                    Console.WriteLine($"地址: {address:X2}, 寄存器: {register:X2} ({commandName}), 数据字(共{dataWordCount}个): {string.Join(", ", dataWords)}");
 
-                    switch (functionCode)
+                    switch (register)
                     {
                         case 0x0F:
                             if (dataWordCount == 8)

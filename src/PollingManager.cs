@@ -104,7 +104,7 @@ namespace FENDARIA
                             // All devices must have at least as many commands as device 0, since
                             // the wrap of _commandIndex is based on device 0 only.
                             DeviceCommand command = device.Commands[_commandIndex];
-                            byte[] frame = BuildCommandFrame(device.Address, command.FunctionCode);
+                            byte[] frame = BuildCommandFrame(device.Address, command.Register);
                             Console.WriteLine("轮询发送内容：" + BitConverter.ToString(frame).Replace("-", " ") + "，发送时间：" + $"{DateTime.Now:HH: mm: ss.fff}");
 
                             bool sendResult = true;
@@ -327,22 +327,22 @@ namespace FENDARIA
         }
 
         //构建轮询命令帧
-        private byte[] BuildCommandFrame(byte addr, byte funcCode)
+        private byte[] BuildCommandFrame(byte addr, byte register)
         {
             // 构造轮询的 Modbus 请求帧（8字节）
             byte[] frame = new byte[8];
             frame[0] = addr;        // 设备地址
             frame[1] = 0x03;        // 功能码03 读
             frame[2] = 0x00;        // 寄存器地址高字节
-            frame[3] = funcCode;        // 寄存器地址低字节
+            frame[3] = register;        // 寄存器地址低字节
             frame[4] = 0x00;        // 寄存器个数高字节
             // Register count depends on the register: 12 for the block read at 0x01, 8 for 0x0F,
             // otherwise 1.
-            if (funcCode == 0x01)
+            if (register == 0x01)
             {
                 frame[5] = 12;
             }
-            else if (funcCode == 0x0F)
+            else if (register == 0x0F)
             {
                 frame[5] = 8;
             }
@@ -373,10 +373,10 @@ namespace FENDARIA
         /// 用于给设备发送写入命令
         /// </summary>
         /// <param name="addr"></param>
-        /// <param name="funcCode"></param>
+        /// <param name="register"></param>
         /// <param name="data"></param>
         /// <returns></returns>
-        public bool SendData(byte addr, byte funcCode, byte[] data, byte type = 0x06)
+        public bool SendData(byte addr, byte register, byte[] data, byte type = 0x06)
         {
             // The upper check can never fail for a byte; the effective rule is that address 0 is
             // refused.
@@ -390,7 +390,7 @@ namespace FENDARIA
                 sendData[0] = addr;        // 设备地址
                 sendData[1] = type;        // 功能码 写
                 sendData[2] = 0x00;        // 寄存器地址高字节
-                sendData[3] = funcCode;        // 寄存器地址低字节
+                sendData[3] = register;        // 寄存器地址低字节
                 sendData[4] = data[0];        // 数据高位
                 sendData[5] = data[1];        // 数据低位
                 AddCRC(sendData);
@@ -417,12 +417,12 @@ namespace FENDARIA
         /// 发送设置指令 请求数据（异步等待返回成功或失败）
         /// </summary>
         /// <param name="addr">设备地址</param>
-        /// <param name="funcCode">寄存器地址</param>
+        /// <param name="register">寄存器地址</param>
         /// <param name="data">写入值（2字节）</param>
         /// <param name="type">操作类型 默认0x06</param>
         /// <param name="timeoutMs">读取超时时间（毫秒）</param>
         /// <returns>是否成功读取响应数据</returns>
-        public async Task<bool> SendSettingCommandAsync(byte addr, byte funcCode, byte[] data, byte type = 0x06, int timeoutMs = 1000)
+        public async Task<bool> SendSettingCommandAsync(byte addr, byte register, byte[] data, byte type = 0x06, int timeoutMs = 1000)
         {
             bool result = false;
 
@@ -441,7 +441,7 @@ namespace FENDARIA
             // Holds address, function and register; the receive callback compares the reply
             // against these three bytes. Set before the TCS, so the callback never sees a pending
             // TCS with the bytes of another command.
-            sendTypeBytes = new byte[] { addr, type, funcCode };
+            sendTypeBytes = new byte[] { addr, type, register };
 
             // The TCS is created after polling stops and before the frame is written, so a reply
             // cannot arrive before there is something to complete.
@@ -452,7 +452,7 @@ namespace FENDARIA
             sendData[0] = addr;
             sendData[1] = type;
             sendData[2] = 0x00;
-            sendData[3] = funcCode;
+            sendData[3] = register;
             sendData[4] = data[0];
             sendData[5] = data[1];
             AddCRC(sendData);
