@@ -282,12 +282,12 @@ namespace FENDARIA
                     this.devicesAll.Add(new Device((byte)i));
                 }
                 this.pollingAll = new PollingManager(this.serial, this.devicesAll);
-                this.pollingAll.putCurrentDeviceIndex += new Action<int>(Serial_putCurrentDeviceIndex);
+                this.pollingAll.putCurrentDeviceAddress += new Action<int>(Serial_putCurrentDeviceAddress);
                 this.pollingAll.StartPolling();
             }
         }
 
-        private void Serial_putCurrentDeviceIndex(int addr)
+        private void Serial_putCurrentDeviceAddress(int addr)
         {
             var index = addr - 1;
             if (index >= 0 && index <= 255 && devicesAll != null && devicesAll.Count > index && devicesAll[index].isTimeOut && siteList.Count > 0)

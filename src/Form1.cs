@@ -486,7 +486,7 @@ namespace FENDARIA
                 Console.WriteLine("DeviceAll.Count：" + devicesAll.Count.ToString());
                 //开始轮询
                 pollingAll = new PollingManager(serial, devicesAll);
-                pollingAll.putCurrentDeviceIndex += Serial_putCurrentDeviceIndex;
+                pollingAll.putCurrentDeviceAddress += Serial_putCurrentDeviceAddress;
                 pollingAll.StartPolling();
             }
 
@@ -495,7 +495,7 @@ namespace FENDARIA
         /// Called with a bus address. It acts only when that device is flagged as timed out: it
         /// shows the timeout text, resets the label colours and clears the alarm.
         /// </summary>
-        private void Serial_putCurrentDeviceIndex(int addr)
+        private void Serial_putCurrentDeviceAddress(int addr)
         {
             int index = addr - 1;
             if (index >= 0 && index <= 255 && devicesAll != null && devicesAll.Count > index && devicesAll[index].isTimeOut && siteList.Count > 0)

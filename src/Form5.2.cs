@@ -133,7 +133,7 @@ namespace FENDARIA
                 // 启动轮询
                 pollingGet485Addr = new PollingManager(serial, devices255);
                 // Progress callbacks drive the status label and detect the end of the scan.
-                pollingGet485Addr.putCurrentDeviceIndex += Serial_putCurrentDeviceIndex;
+                pollingGet485Addr.putCurrentDeviceAddress += Serial_putCurrentDeviceAddress;
                 pollingGet485Addr.StartPolling();
                 // All request buttons stay disabled during the scan; only the stop button remains
                 // usable.
@@ -142,15 +142,15 @@ namespace FENDARIA
             }
         }
 
-        private void Serial_putCurrentDeviceIndex(int obj)
+        private void Serial_putCurrentDeviceAddress(int address)
         {
             if (LabelReadStatus.InvokeRequired)
             {
                 LabelReadStatus.Invoke(new Action(() => {
-                    LabelReadStatus.Text = LanguageManager.GetString("Form5SearchBox_SearchAt")  + $"{obj}...";
+                    LabelReadStatus.Text = LanguageManager.GetString("Form5SearchBox_SearchAt")  + $"{address}...";
                     // The scan ends after address 255 or once the stop button has been disabled.
                     // The enabled state of that button is what signals a manual stop.
-                    if (obj == 255 || !ButtonStopRead.Enabled)
+                    if (address == 255 || !ButtonStopRead.Enabled)
                     {
                         LabelReadStatus.Text = LanguageManager.GetString("Form5SearchBox_SearchOver");
                         StopREadAddr();
@@ -159,8 +159,8 @@ namespace FENDARIA
             }
             else
             {
-                LabelReadStatus.Text = LanguageManager.GetString("Form5SearchBox_SearchAt") + $"{obj}...";
-                if (obj == 255 || !ButtonStopRead.Enabled)
+                LabelReadStatus.Text = LanguageManager.GetString("Form5SearchBox_SearchAt") + $"{address}...";
+                if (address == 255 || !ButtonStopRead.Enabled)
                 {
                     LabelReadStatus.Text = LanguageManager.GetString("Form5SearchBox_SearchOver");
                     StopREadAddr();

@@ -122,7 +122,7 @@ namespace FENDARIA
                 }
                 pollingGet485Addr = new PollingManager(serial, devices255);
 
-                pollingGet485Addr.putCurrentDeviceIndex += Serial_putCurrentDeviceIndex;
+                pollingGet485Addr.putCurrentDeviceAddress += Serial_putCurrentDeviceAddress;
 
                 pollingGet485Addr.StartPolling();
 
@@ -132,16 +132,16 @@ namespace FENDARIA
             }
         }
 
-        private void Serial_putCurrentDeviceIndex(int obj)
+        private void Serial_putCurrentDeviceAddress(int address)
         {
             if (LabelReadStatus.InvokeRequired)
             {
                 LabelReadStatus.Invoke(new MethodInvoker(() => {
-                    LabelReadStatus.Text = $"{LanguageManager.GetString("Form5SearchBox_SearchAt")}{obj}...";
+                    LabelReadStatus.Text = $"{LanguageManager.GetString("Form5SearchBox_SearchAt")}{address}...";
                     // The scan ends on the progress callback for address 255, or on the first
                     // callback after ButtonStopRead was disabled. The poller itself is stopped
                     // only here.
-                    if (obj == 255 || !ButtonStopRead.Enabled)
+                    if (address == 255 || !ButtonStopRead.Enabled)
                     {
                         LabelReadStatus.Text = LanguageManager.GetString("Form5SearchBox_SearchOver");
                         StopREadAddr();
@@ -150,8 +150,8 @@ namespace FENDARIA
             }
             else
             {
-                LabelReadStatus.Text = $"{LanguageManager.GetString("Form5SearchBox_SearchAt")}{obj}...";
-                if (obj == 255 || !ButtonStopRead.Enabled)
+                LabelReadStatus.Text = $"{LanguageManager.GetString("Form5SearchBox_SearchAt")}{address}...";
+                if (address == 255 || !ButtonStopRead.Enabled)
                 {
                     LabelReadStatus.Text = LanguageManager.GetString("Form5SearchBox_SearchOver");
                     StopREadAddr();
@@ -464,7 +464,7 @@ namespace FENDARIA
             }
         }
         /// <summary>
-        /// Only disables the button; Serial_putCurrentDeviceIndex sees this on the next progress
+        /// Only disables the button; Serial_putCurrentDeviceAddress sees this on the next progress
         /// callback and stops the scan.
         /// </summary>
         private void ButtonStopRead_Click(object sender, EventArgs e)

@@ -29,7 +29,7 @@ namespace FENDARIA
         private SerialManager _serial;                        // 串口通信对象
         private List<Device> _devices;                        // 设备列表
 
-        public event Action<int> putCurrentDeviceIndex;       // 更新设备高亮状态
+        public event Action<int> putCurrentDeviceAddress;     // 更新设备高亮状态
         private TaskCompletionSource<bool> _settingResponseTcs;
         private byte[] sendTypeBytes;
 
@@ -138,7 +138,7 @@ namespace FENDARIA
                             }
 
                             // 更新 UI 状态
-                            putCurrentDeviceIndex?.Invoke(device.Address);
+                            putCurrentDeviceAddress?.Invoke(device.Address);
 
                             // 进入下一条指令或下一设备
                             await MoveNextAsync();
