@@ -914,15 +914,15 @@ namespace FENDARIA
             serial.DataReceived -= Serial_DataReceived; // 取消注册事件
             pollingAll?.StopPollingAsync();
             //编号站点设置窗口
-            using (Form4 childForm3 = new Form4(serial))
+            using (Form4 childForm4 = new Form4(serial))
             {
-                childForm3.siteName = siteList[url - 1].SiteName;
-                childForm3.siteUrl = url;
-                DialogResult result = childForm3.ShowDialog();
+                childForm4.siteName = siteList[url - 1].SiteName;
+                childForm4.siteUrl = url;
+                DialogResult result = childForm4.ShowDialog();
                 // The edited name is read back only when the dialog returns Cancel.
                 if (result == DialogResult.Cancel)//点了取消按钮
                 {
-                    siteList[url - 1].SiteName = childForm3.siteName;
+                    siteList[url - 1].SiteName = childForm4.siteName;
                     button.Text = siteList[url - 1].SiteName + LanguageManager.GetString("Form1_PanelSite_Set");
                 }
                 serial.DataReceived += Serial_DataReceived; // 重新注册事件

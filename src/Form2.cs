@@ -62,17 +62,17 @@ namespace FENDARIA
         }
 
         /// <summary>
-        /// obj is a 1-based device number, or -1 for the finished message.
+        /// deviceNumber is a 1-based device number, or -1 for the finished message.
         /// </summary>
-        private void Update_DeviceIndexUI(int obj, string type)
+        private void Update_DeviceIndexUI(int deviceNumber, string type)
         {
             // 使用InvokeRequired确保线程安全
             if (LabelSetSatus.InvokeRequired)
             {
                 LabelSetSatus.Invoke(new MethodInvoker(() =>
                 {
-                    LabelSetSatus.Text = LanguageManager.GetString("Form2_SetText") + obj.ToString() + " " + type + LanguageManager.GetString("Form2_AlarmText");
-                    if(obj == -1)
+                    LabelSetSatus.Text = LanguageManager.GetString("Form2_SetText") + deviceNumber.ToString() + " " + type + LanguageManager.GetString("Form2_AlarmText");
+                    if(deviceNumber == -1)
                     {
                         LabelSetSatus.Text = LanguageManager.GetString("Form2_AllText") + type + LanguageManager.GetString("Form2_SetOverText");
                     }
@@ -80,8 +80,8 @@ namespace FENDARIA
             }
             else
             {
-                LabelSetSatus.Text = $"{LanguageManager.GetString("Form2_SetText")}{obj} {type}{LanguageManager.GetString("Form2_AlarmText")}";
-                if (obj == -1)
+                LabelSetSatus.Text = $"{LanguageManager.GetString("Form2_SetText")}{deviceNumber} {type}{LanguageManager.GetString("Form2_AlarmText")}";
+                if (deviceNumber == -1)
                 {
                     LabelSetSatus.Text = $"{LanguageManager.GetString("Form2_AllText")}{type}{LanguageManager.GetString("Form2_SetOverText")}";
                 }

@@ -73,27 +73,27 @@ namespace FENDARIA
             System.Console.WriteLine("发送user");
             codeList.Add("getuser");
         }
-        private void Serial_DataReceived(byte[] obj)
+        private void Serial_DataReceived(byte[] response)
         {
             // Data arriving while no command is pending is ignored.
             if (codeList.Count == 0)
                 return;
 
-            System.Console.WriteLine(BitConverter.ToString(obj));
+            System.Console.WriteLine(BitConverter.ToString(response));
 
-            int len = obj.Length;
+            int len = response.Length;
             // A chunk that does not end in LF (0x0A) is appended to receiveData as part of a
             // reply. The next chunk that ends in LF is appended to them, and the whole line is
             // handled. The held chunks must fit in 255 bytes.
-            if (obj[len - 1] != 0x0A)
+            if (response[len - 1] != 0x0A)
             {
-                Array.Copy(obj, 0, receiveData, receiveCount, obj.Length);
-                receiveCount += obj.Length;
+                Array.Copy(response, 0, receiveData, receiveCount, response.Length);
+                receiveCount += response.Length;
                 return;
             }
-            byte[] totalData = new byte[receiveCount + obj.Length];
+            byte[] totalData = new byte[receiveCount + response.Length];
             Array.Copy(receiveData, 0, totalData, 0, receiveCount);
-            Array.Copy(obj, 0, totalData, receiveCount, obj.Length);
+            Array.Copy(response, 0, totalData, receiveCount, response.Length);
             receiveCount = 0;
             receiveData = new byte[255];
             dealReceiveData(totalData);

@@ -176,8 +176,8 @@ public class FormHistory : Form
         Title title = new Title(LanguageManager.GetString("FormHistory_Chart_Title"), Docking.Top, new Font("微软雅黑", 12, FontStyle.Bold), Color.Black);  
         this.chart1.Titles.Add(title);
 
-        this.chart1.Series.Add(this.CreateSerial("R", Color.Red));
-        this.chart1.Series.Add(this.CreateSerial("I", Color.Blue));
+        this.chart1.Series.Add(this.CreateSeries("R", Color.Red));
+        this.chart1.Series.Add(this.CreateSeries("I", Color.Blue));
 
         // The first view spans exactly the oldest to the newest reading, inside the widened axis.
         chartArea1.AxisX.ScaleView.Zoom(endTime, startTime); // 更新视图范围
@@ -392,11 +392,11 @@ public class FormHistory : Form
         }
     }
     /// <summary>
-    /// 构造折线图Serial
+    /// 构造折线图Series
     /// </summary>
     /// <param name="name"></param>
     /// <param name="c"></param>
-    private Series CreateSerial(string name, Color c)
+    private Series CreateSeries(string name, Color c)
     {
         Series series = new Series();
         series.ChartType = SeriesChartType.Line;
