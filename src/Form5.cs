@@ -22,7 +22,7 @@ namespace FENDARIA
     {
         SerialManager serial;
         PollingManager pollingGet485Addr;
-        Timer T;
+        Timer timeoutTimer;
         List<Device> devices255 = new List<Device>();
         int deviceIndex = 0, commandIndex = 0;
         List<int> deviceAddrList = new List<int>(); // 暂存地址查询到的设备地址
@@ -206,7 +206,7 @@ namespace FENDARIA
                     // Stop the timeout first so a tick cannot settle the same request again after
                     // this reply.
                     this.Invoke(new MethodInvoker(() => {
-                        T.Stop();
+                        timeoutTimer.Stop();
                     }));
                     Console.WriteLine($"{this.codeList[0]}收到回复" + DateTimeOffset.UtcNow.ToUnixTimeMilliseconds().ToString());
                     // The pending code is removed before parsing. A reply that fails
@@ -239,7 +239,7 @@ namespace FENDARIA
                                     // register) sent to the new address before any write. A reply
                                     // here ends the flow with the NewAddrIsFond message and
                                     // nothing is written. The address write happens only when this
-                                    // query times out in T_Tick.
+                                    // query times out in TimeoutTimer_Tick.
                                     byte[] sendData = new byte[] { newAddrBytes[1], 0x03, 0x00, 0x02, 0x00, 0x01, 0x00, 0x00 };
                                     sendData = CRC16.AddCRC(sendData);
                                     // Blocks the UI thread for 800 ms before the confirmation
@@ -251,7 +251,7 @@ namespace FENDARIA
                                     this.Invoke(new MethodInvoker(() =>
                                     {
                                         Console.WriteLine($"0203new发送" + DateTimeOffset.UtcNow.ToUnixTimeMilliseconds().ToString());
-                                        T.Start();
+                                        timeoutTimer.Start();
                                     }));
                                     break;
                                 }
@@ -340,8 +340,8 @@ namespace FENDARIA
 
         private void Form5_Load(object sender, EventArgs e)
         {
-            // T is only created when the port is open. With a closed port all request buttons stay
-            // disabled, so the click handlers never reach a null T.
+            // timeoutTimer is only created when the port is open. With a closed port all request
+            // buttons stay disabled, so the click handlers never reach a null timeoutTimer.
             if (!serial.IsOpen)
             {
                 MessageBox.Show(LanguageManager.GetString("Message_PortColse"));
@@ -350,8 +350,8 @@ namespace FENDARIA
             else
             {
                 // 1000 ms is the reply timeout for every request in codeList.
-                T = new Timer { Interval = 1000, Enabled = false };
-                T.Tick += T_Tick;
+                timeoutTimer = new Timer { Interval = 1000, Enabled = false };
+                timeoutTimer.Tick += TimeoutTimer_Tick;
             }
         }
 
@@ -361,7 +361,7 @@ namespace FENDARIA
         /// FIFO of pending request codes, and its head is settled by whichever comes first: the
         /// next reply in Serial_DataReceived or the next tick.
         /// </summary>
-        private void T_Tick(object sender, EventArgs e)
+        private void TimeoutTimer_Tick(object sender, EventArgs e)
         {
             Console.WriteLine($"codeList[0]:" + codeList[0]);
             if (codeList.Count > 0)
@@ -389,17 +389,17 @@ namespace FENDARIA
                 ChangeAllButton(true);
                 if (codeList.Count == 0)
                 {
-                    T.Stop();
+                    timeoutTimer.Stop();
                 }
             }
-            else T.Stop();
+            else timeoutTimer.Stop();
         }
 
         private void Form5_FormClosing(object sender, FormClosingEventArgs e)
         {
             // 脱离事件
             serial.DataReceived -= Serial_DataReceived;
-            T?.Dispose(); // 关闭后不再有超时处理，也不再发出地址写入
+            timeoutTimer?.Dispose(); // 关闭后不再有超时处理，也不再发出地址写入
             if (pollingGet485Addr != null)
             {
                 // Not awaited; closing goes on while the poller stops.
@@ -419,7 +419,7 @@ namespace FENDARIA
             Serial_SendData(0x02, new byte[] { 0x00, 0x01 }, 0x03);
             // 添加查询指令集合
             codeList.Add("0203");
-            T.Start();
+            timeoutTimer.Start();
             ChangeAllButton(false);
         }
 
@@ -483,9 +483,9 @@ namespace FENDARIA
             }
             RValue.Text = "";
             Serial_SendData(0x01, new byte[] { 0x00, 0x01 });
-            // Queued after sending; the reply handler or T_Tick removes it.
+            // Queued after sending; the reply handler or TimeoutTimer_Tick removes it.
             this.codeList.Add("01");
-            T.Start();
+            timeoutTimer.Start();
             ChangeAllButton(false);
         }
         private void ButtonReadI_Click(object sender, EventArgs e)
@@ -499,7 +499,7 @@ namespace FENDARIA
             // Two registers: the value and the unit flag.
             Serial_SendData(0x07, new byte[] { 0x00, 0x02 });
             this.codeList.Add("07");
-            T.Start();
+            timeoutTimer.Start();
             ChangeAllButton(false);
         }
 
@@ -525,7 +525,7 @@ namespace FENDARIA
             DMode.Text = "";
             Serial_SendData(0x05, new byte[] { 0x00, 0x01 });
             this.codeList.Add("05");
-            T.Start();
+            timeoutTimer.Start();
 
             ChangeAllButton(false);
         }
@@ -539,7 +539,7 @@ namespace FENDARIA
             RAlarmValue.Text = "";
             Serial_SendData(0x03, new byte[] { 0x00, 0x01 });
             this.codeList.Add("03");
-            T.Start();
+            timeoutTimer.Start();
 
             ChangeAllButton(false);
         }
@@ -553,7 +553,7 @@ namespace FENDARIA
             IAlarmValue.Text = "";
             Serial_SendData(0x09, new byte[] { 0x00, 0x01 });
             this.codeList.Add("09");
-            T.Start();
+            timeoutTimer.Start();
 
             ChangeAllButton(false);
         }
@@ -567,7 +567,7 @@ namespace FENDARIA
             LineRValue.Text = "";
             Serial_SendData(0x06, new byte[] { 0x00, 0x01 });
             this.codeList.Add("06");
-            T.Start();
+            timeoutTimer.Start();
 
             ChangeAllButton(false);
         }
@@ -581,7 +581,7 @@ namespace FENDARIA
             DTempValue.Text = "";
             Serial_SendData(0x0C, new byte[] { 0x00, 0x01 });
             this.codeList.Add("0C");
-            T.Start();
+            timeoutTimer.Start();
 
             ChangeAllButton(false);
         }
