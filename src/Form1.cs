@@ -56,7 +56,7 @@ namespace FENDARIA
 
         public Form1()
         {
-            // ✅ 先设置 BackgroundImage 再禁用绘制
+            // 先设置 BackgroundImage 再禁用绘制
             BackgroundImage = _cachedFormBg;
             DoubleBuffered = true;
             SuspendLayout();
@@ -605,7 +605,7 @@ namespace FENDARIA
 
             return panel;
         }
-        // 4. 添加站点按钮
+        // 添加站点按钮
         private void AddPanel_Click(object sender, EventArgs e)
         {
             // At most 255 sites, matching byte bus addresses and the 255 entries of
@@ -636,7 +636,7 @@ namespace FENDARIA
         #endregion
 
         #region 删除站点按钮--label1
-        // 1. 删除站点按钮——label1点击事件
+        // 删除站点按钮——label1点击事件
         private void DelPanel_Click(object sender, EventArgs e)
         {
             var label = (Label)sender;

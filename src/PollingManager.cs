@@ -96,7 +96,7 @@ namespace FENDARIA
                                 continue;
                             }
 
-                            // ⏱️ 更新当前轮询时间戳
+                            // 更新当前轮询时间戳
                             if (_deviceIndex == 0)
                                 start = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 
