@@ -1,19 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using System.IO.Ports;
 using System.Threading;
 using System.Drawing;
-using System.Text;
-using System.Data;
-using System.Linq;
-using static FENDARIA.PollingManager;
-using System.Linq.Expressions;
-using System.Windows.Forms.DataVisualization.Charting;
-using ClosedXML.Excel;
-using System.CodeDom.Compiler;
-using System.Security.Cryptography.X509Certificates;
-using System.Security.Cryptography;
 using Timer = System.Windows.Forms.Timer;
 
 namespace FENDARIA

@@ -6,10 +6,8 @@ using System.Windows.Forms.DataVisualization.Charting;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using System.IO;
 
-using SortOrder = System.Windows.Forms.SortOrder;
 namespace FENDARIA
 {
 
