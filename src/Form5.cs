@@ -167,7 +167,6 @@ namespace FENDARIA
                     // the reply's address byte, not from the poller's current index.
                     if (ModbusResponseParser.TryParseResponse(response, out var addr, out var data))
                     {
-                        string resultStr = BitConverter.ToString(response).Replace("-", " ");
                         deviceIndex = pollingGet485Addr.CurrentDeviceIndex;
                         commandIndex = pollingGet485Addr.CurrentCommandIndex;
 

@@ -121,7 +121,7 @@ namespace FENDARIA
                     {
                         // Results are appended month by month in ascending month order, so the
                         // combined list is newest-first only within each month, not across months.
-                        string tableName = $"history_{month:yyyyMM}";
+                        string tableName = GetTableName(month);
                         if (!TableExists(conn, tableName)) continue;
 
                         using (var cmd = conn.CreateCommand())
